@@ -21,8 +21,27 @@ public class CubeManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		
+		LoadDefaultCube();
+		NativeAdLoader.Request(GetComponentInParent<CubeSettings>().NativeAdUnitId, HandleAdLoaded, HandleAdFailed);
+	}
 
+	void HandleAdLoaded(NativeAd ad)
+	{
+		ChangeAllTextures(ad.frontTexture, ad.sideTexture, ad.topTexture);
+		if(GetComponentInParent<CubeSettings>().cubeMode == CubeSettings.CubeMode.Notification)
+		{
+			setCubeMode(GetComponent<NotificationCubeMode>());
+		}
+		else
+		{
+			setCubeMode(GetComponent<VideoCubeMode>());
+		}
+		GetComponent<BellemexEventSystem>().NotifyAdLoaded();
+	}
+
+	void HandleAdFailed()
+	{
+		GetComponent<BellemexEventSystem>().NotifyAdLoadFailed();
 	}
 
 	void Awake()

@@ -14,6 +14,7 @@ public class CubeSettings : MonoBehaviour
 	public enum CubeMode {
 		Video,
 		Notification,
+		Demo,
 	}
 
 	static CubeSettings csInstance = null;

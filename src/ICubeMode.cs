@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface ICubeMode {
+	void Enter();
+	void Exit();
+	bool IsActive();
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class InterstitialConfig : MonoBehaviour {
+
+	public void ExitInterstitial()
+	{
+		SceneManager.LoadScene(InterstitialAdData.ReturnScene);
+	}
+}
