@@ -22,11 +22,18 @@ public static class Program {
 		EngineHost.Reset();
 		Scenes.RegisterAll();
 		EngineHost.Load(scene);
-		EngineHost.Frame();
+		Step();
 		if (scene == "InitScene") {
 			GameObject.Find("SettingsManager").SendMessage("LoadGamePlay");
-			EngineHost.Frame();
+			Step();
 		}
+	}
+
+	/// <summary>One frame; after a scene load one more, so the new scene has started before the next input.</summary>
+	static void Step () {
+		int loads = EngineHost.loads;
+		EngineHost.Frame();
+		if (EngineHost.loads != loads) EngineHost.Frame();
 	}
 
 	public static void Execute (string line) {
@@ -79,7 +86,7 @@ public static class Program {
 			Console.WriteLine("Error: " + (e.InnerException ?? e).Message);
 			return;
 		}
-		EngineHost.Frame();
+		Step();
 	}
 
 	static GameObject Find (string name) {

@@ -97,6 +97,7 @@ public static class Scenes {
 		gm.HighQualityMeshes = new MeshRenderer[] { Make<MeshRenderer>("HighQualityMesh", null) };
 		gm.ChangeSizeObject = new GameObject[] { Make("TargetPanel", null) };
 		gm.AugmentedRealityObjects = new GameObject[] { Make("ARBackground", null) };
+		gm.AugmentedRealityObjects[0].SetActive(false);
 		gm.NonAugmentedRealityObjects = new GameObject[] { Make("Terrain", null) };
 		Make<GvrViewer>("GvrViewerMain", null);
 
@@ -136,8 +137,8 @@ public static class Scenes {
 		Make<Camera>("Main Camera", null).tag = "MainCamera";
 		Make<InterstitialVideoTest>("Button", null);
 		Make<MeshRenderer>("PlayBadge", null).enabled = false;
-		GameObject cube = AdCube("BellemexCube", new Vector3(0, 0, 5), false);
-		AdCube("RewardedCube", new Vector3(5, 0, 5), true).AddComponent<AutoStartRewarded>();
+		GameObject cube = AdCube("BellemexCube", "Cube", new Vector3(0, 0, 5), false);
+		AdCube("RewardedCube", "RewardCube", new Vector3(5, 0, 5), true).AddComponent<AutoStartRewarded>();
 		Make<CallbackTest>("CallbackTest", null).myCube = cube.GetComponent<BellemexEventSystem>();
 		GameObject prefab = Make("SpawnedCube", null);
 		prefab.AddComponent<MeshRenderer>();
@@ -146,7 +147,7 @@ public static class Scenes {
 	}
 
 	/// <summary>The ad cube: settings on the holder, the cube's scripts on its child, which is returned.</summary>
-	static GameObject AdCube (string name, Vector3 position, bool reward) {
+	static GameObject AdCube (string name, string cubeName, Vector3 position, bool reward) {
 		CubeSettings settings = Make<CubeSettings>(name, null);
 		settings.transform.position = position;
 		settings.googleAnalytics = settings.gameObject.AddComponent<GoogleAnalyticsV4>();
@@ -157,7 +158,7 @@ public static class Scenes {
 		settings.objectsToHide = new List<GameObject> { Make(name + "Scenery", null) };
 		settings.audioSources = new List<AudioSource> { Make<AudioSource>(name + "Music", null) };
 
-		GameObject cube = Make("Cube", settings.gameObject);
+		GameObject cube = Make(cubeName, settings.gameObject);
 		cube.AddComponent<AdViewDetection>();
 		CubeManager manager = cube.AddComponent<CubeManager>();
 		manager.leftPanel = Panel("Left", cube);

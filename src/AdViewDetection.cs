@@ -135,7 +135,7 @@ public class AdViewDetection : MonoBehaviour, IGvrGazeResponder {
 
 		// -1 marks a later gaze, as opposed to the first gaze, which carries the milliseconds
 		// until first view.
-		if(!cubeManager.cubeMode.IsActive() && isAdLoaded)
+		if(isAdLoaded && !cubeManager.cubeMode.IsActive())
 		{
 			
 			GetComponent<BellemexEventSystem>().NotifyGazeStarted(-1);

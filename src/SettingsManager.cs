@@ -541,8 +541,8 @@ public class SettingsManager : MonoBehaviour
         }
 
         // IsChanging guards against a Shoot press that is being captured for rebinding in the
-        // input settings. In the main menu, EnableGamepad runs first, and the ChooseWeapon state
-        // set after it is the one that remains.
+        // input settings. In the main menu, the ChooseWeapon state is set first, so without a
+        // controller the alert that EnableGamepad shows is the one that remains.
         switch (UIstate)
         {
             case UIState.Tutorial:
@@ -557,8 +557,8 @@ public class SettingsManager : MonoBehaviour
             case UIState.MainMenu: 
                 if (!cInputsCtrl.IsChanging()&&cInput.GetButtonDown("Shoot"))
                 { 
-                    EnableGamepad();
                     ChangeUIState(UIState.ChooseWeapon);
+                    EnableGamepad();
                 }
                 break;
         }

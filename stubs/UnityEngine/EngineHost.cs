@@ -12,6 +12,7 @@ namespace UnityEngine
 
 		public static float step = 0.02f;
 		public static bool quitting;
+		public static int loads;
 		public static List<string> joysticks = new List<string>();
 
 		internal static List<GameObject> objects = new List<GameObject>();
@@ -140,6 +141,7 @@ namespace UnityEngine
 			if (pendingLoad < 0) return;
 			int index = pendingLoad;
 			pendingLoad = -1;
+			loads++;
 			foreach (GameObject go in objects.ToArray())
 				if (go.transform.parent == null && !go.keptOnLoad) DestroyNow(go);
 			Application.loadedLevel = index;
