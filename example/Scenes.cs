@@ -118,7 +118,7 @@ public static class Scenes {
 		GameObject button = Make("Button360", null);
 		button.AddComponent<MeshRenderer>();
 		GazeButton gaze = button.AddComponent<GazeButton>();
-		gaze.loadingBar = Make("LoadingBar", button);
+		gaze.loadingBar = Make<Image>("LoadingBar", button).gameObject;
 		ButtonConfig360 config = button.AddComponent<ButtonConfig360>();
 		config.config = button.AddComponent<InterstitialConfig>();
 		config.buttonTriggeredTexture = new Texture2D(512, 256);
@@ -171,7 +171,7 @@ public static class Scenes {
 		manager.defaultSideTexture = new Texture2D(128, 128);
 		manager.defaultTopTexture = new Texture2D(128, 64);
 		cube.AddComponent<BellemexEventSystem>();
-		cube.AddComponent<GazeButton>().loadingBar = Make("LoadingBar", cube);
+		cube.AddComponent<GazeButton>().loadingBar = Make<Image>("LoadingBar", cube).gameObject;
 		cube.AddComponent<RotateAd>();
 		cube.AddComponent<NotificationCubeMode>();
 		cube.AddComponent<VideoCubeMode>();

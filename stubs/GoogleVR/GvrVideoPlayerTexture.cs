@@ -5,10 +5,6 @@ public class GvrVideoPlayerTexture : MonoBehaviour {
 	private bool isPlaying;
 	private long currentPosition;
 
-	public bool IsPlaying {
-		get { return isPlaying; }
-	}
-
 	public long CurrentPosition {
 		get { return currentPosition; }
 		set {

@@ -77,16 +77,12 @@ namespace UnityEngine
 	{
 		public static int StringToHash(string name) { return name.GetHashCode(); }
 		public void SetTrigger(int id) { Debug.Log("Animator " + name + ": trigger " + id); }
-		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
 	}
 
 	public class AudioSource : Behaviour
 	{
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
-		public void Pause() { isPlaying = false; Debug.Log("AudioSource " + name + ": paused"); }
-		public void UnPause() { isPlaying = true; Debug.Log("AudioSource " + name + ": playing"); }
-		public void Stop() { isPlaying = false; }
+		public void Pause() { Debug.Log("AudioSource " + name + ": paused"); }
+		public void UnPause() { Debug.Log("AudioSource " + name + ": playing"); }
 	}
 }
 
@@ -100,6 +96,5 @@ namespace UnityEngine.UI
 	public class Image : Behaviour
 	{
 		public float fillAmount = 1;
-		public Color color = Color.white;
 	}
 }

@@ -61,7 +61,6 @@ namespace UnityEngine
 			Input.pending = new HashSet<KeyCode>();
 			Time.deltaTime = step * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 			foreach (Behaviour b in LiveBehaviours())
 			{
 				if (!b.started && b.enableSent)

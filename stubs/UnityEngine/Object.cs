@@ -90,7 +90,6 @@ namespace UnityEngine
 			EngineHost.objects.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -204,8 +203,6 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -226,11 +223,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time)
 		{
 			EngineHost.invokes.Add(new EngineHost.PendingInvoke { target = this, method = methodName, due = Time.time + time });
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			EngineHost.invokes.RemoveAll(i => i.target == this && i.method == methodName);
 		}
 	}
 

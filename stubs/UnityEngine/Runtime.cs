@@ -6,9 +6,9 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, WindowsEditor, LinuxPlayer, IPhonePlayer, Android }
+	public enum RuntimePlatform { LinuxPlayer, Android }
 
-	public enum RenderingPath { UsePlayerSettings, VertexLit, Forward, DeferredLighting, DeferredShading }
+	public enum RenderingPath { UsePlayerSettings, VertexLit }
 
 	public enum KeyCode
 	{
@@ -68,7 +68,6 @@ namespace UnityEngine
 		public static float time;
 		public static float deltaTime;
 		public static float timeScale = 1;
-		public static int frameCount;
 	}
 
 	public static class Input
