@@ -221,7 +221,8 @@ namespace UnityEngine
 				{
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						if (f.Name == "gameObject" || f.FieldType == typeof(bool) && (f.Name == "awoken" || f.Name == "enableSent" || f.Name == "started" || f.Name == "destroyed")) continue;
+						// The copy keeps its own object and lifecycle state.
+						if (f.DeclaringType == typeof(Component) || f.DeclaringType == typeof(Behaviour) && f.Name != "isEnabled") continue;
 						object value = f.GetValue(pair.Key);
 						if (value is Object && map.ContainsKey((Object)value)) value = map[(Object)value];
 						if (value is Material) value = new Material((Material)value);

@@ -23,20 +23,20 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
+			Transform t = original is GameObject ? ((GameObject)original).transform : ((Component)original).transform;
+			return Instantiate(original, t.position, t.rotation);
+		}
+
+		/// <summary>Copies the object with its children and components, placed before they wake.</summary>
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
 			GameObject go = original as GameObject ?? ((Component)original).gameObject;
 			GameObject copy = EngineHost.Copy(go, null);
 			copy.name = go.name + "(Clone)";
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			EngineHost.Refresh(copy);
 			return original is GameObject ? (Object)copy : copy.GetComponent(original.GetType());
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Instantiate(original);
-			Transform t = copy is GameObject ? ((GameObject)copy).transform : ((Component)copy).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return copy;
 		}
 
 		public static void Destroy(Object obj)
