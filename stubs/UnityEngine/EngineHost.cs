@@ -210,10 +210,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>Copies an object with its children and components; references inside the copy point at the copies.</summary>
-		internal static GameObject Copy(GameObject original, Transform parent)
+		internal static GameObject Copy(GameObject original)
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			GameObject copy = CopyTree(original, parent, map);
+			GameObject copy = CopyTree(original, null, map);
 			foreach (KeyValuePair<Object, Object> pair in map)
 			{
 				if (!(pair.Key is Component) || pair.Key is Transform) continue;

@@ -23,15 +23,15 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			Transform t = original is GameObject ? ((GameObject)original).transform : ((Component)original).transform;
+			Transform t = GameObjectOf(original).transform;
 			return Instantiate(original, t.position, t.rotation);
 		}
 
 		/// <summary>Copies the object with its children and components, placed before they wake.</summary>
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject go = original as GameObject ?? ((Component)original).gameObject;
-			GameObject copy = EngineHost.Copy(go, null);
+			GameObject go = GameObjectOf(original);
+			GameObject copy = EngineHost.Copy(go);
 			copy.name = go.name + "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
@@ -46,8 +46,12 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object obj)
 		{
-			GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
-			go.transform.root.gameObject.keptOnLoad = true;
+			GameObjectOf(obj).transform.root.gameObject.keptOnLoad = true;
+		}
+
+		static GameObject GameObjectOf(Object obj)
+		{
+			return obj as GameObject ?? ((Component)obj).gameObject;
 		}
 
 		public static Object FindObjectOfType(Type type)
