@@ -541,8 +541,8 @@ public class SettingsManager : MonoBehaviour
         }
 
         // IsChanging guards against a Shoot press that is being captured for rebinding in the
-        // input settings. In the main menu, the ChooseWeapon state is set first, so without a
-        // controller the alert that EnableGamepad shows is the one that remains.
+        // input settings. In the main menu, EnableGamepad runs first, and the ChooseWeapon state
+        // set after it is the one that remains.
         switch (UIstate)
         {
             case UIState.Tutorial:
@@ -557,8 +557,8 @@ public class SettingsManager : MonoBehaviour
             case UIState.MainMenu: 
                 if (!cInputsCtrl.IsChanging()&&cInput.GetButtonDown("Shoot"))
                 { 
-                    ChangeUIState(UIState.ChooseWeapon);
                     EnableGamepad();
+                    ChangeUIState(UIState.ChooseWeapon);
                 }
                 break;
         }
@@ -1165,13 +1165,12 @@ public class SettingsManager : MonoBehaviour
             case UIState.GamePlay:
                 // Any queued reward or a bought no-ads pack grants extra HP once on entering
                 // GamePlay. The count is not the amount: rewardHP 2 still gives a single
-                // addExtraHP call, and then it is reset to 0. This branch needs an object tagged
-                // "Ship" with a DamageManager in the current scene.
-                if (Soomla.Store.Battle360VR.StoreManager.NoAdsBought || rewardHP > 0)
+                // addExtraHP call, and then it is reset to 0. While no active "Ship" is found
+                // (GamePlay set before a scene load), the reward stays queued for the round.
+                GameObject ship = GameObject.FindGameObjectWithTag("Ship");
+                if (ship && (Soomla.Store.Battle360VR.StoreManager.NoAdsBought || rewardHP > 0))
                 {
                     rewardHP = 0;
-
-                    GameObject ship = GameObject.FindGameObjectWithTag("Ship");
 
                     DamageManager shipDmg = ship.GetComponent<DamageManager>();
                     shipDmg.addExtraHP();

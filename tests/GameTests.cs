@@ -153,6 +153,12 @@ public class GameTests {
 			Assert.Contains(Ad, host.Log);
 			Assert.Equal(nonVr + 1, Steps("achievement_non_vr_player"));
 			Assert.Equal(pad + 1, Steps("achievement_joystick"));
+			int vr = Steps("achievement_vr_player"), ad = host.Log.IndexOf(Ad);
+			Click(host, "OnGameRestart");
+			host.Run("click Ship ApplyDamage 100");
+			Assert.NotEqual(ad, host.Log.LastIndexOf(Ad));
+			Assert.Equal(nonVr + 2, Steps("achievement_non_vr_player"));
+			Assert.Equal(vr, Steps("achievement_vr_player"));
 		}
 	}
 
@@ -357,13 +363,13 @@ public class GameTests {
 	}
 
 	[Theory]
-	[InlineData(true, "ChooseWeaponPanel")]
-	[InlineData(false, "MergeCtrlAlertPanel")]
-	public void ShootOnMainMenuChoosesWeaponOrAlertsWithoutController (bool pad, string panel) {
+	[InlineData(true)]
+	[InlineData(false)]
+	public void ShootOnMainMenuChoosesWeaponAndGamepadOnlyWithController (bool pad) {
 		using (TestHost host = Menu()) {
 			host.Run(pad ? "joystick Pad" : "joystick none", "press Space");
-			Assert.True(On(panel));
-			Assert.False(On("MainMenuPanel"));
+			Assert.True(On("ChooseWeaponPanel"));
+			Assert.False(On("MainMenuPanel") || On("MergeCtrlAlertPanel"));
 			Assert.Equal(pad, SettingsManager.isGamepad);
 		}
 	}
@@ -491,6 +497,20 @@ public class GameTests {
 			host.Run("click Ship ApplyDamage 150");
 			Click(host, "OnGameStart");
 			Assert.Equal("100", Label("Health"));
+		}
+	}
+
+	[Fact]
+	public void RewardAfterGameOverIsGrantedWhenTheRestartedRoundStarts () {
+		using (TestHost host = Menu()) {
+			Round(host);
+			host.Run("click Ship ApplyDamage 100");
+			Click(host, "OnRewardVideoConfirm");
+			host.Run("gaze Button360 trigger", "wait 4.2");
+			Click(host, "OnGameRestart");
+			Assert.DoesNotContain("Exception", host.Log);
+			Assert.Equal("stage1", Application.loadedLevelName);
+			Assert.Equal("150", Label("Health"));
 		}
 	}
 
