@@ -70,6 +70,8 @@ public static class Scenes {
 		sm.weaponSwitch.images = new GameObject[] { Make("FlakImage", sm.weaponSwitch.gameObject), Make("M45Image", sm.weaponSwitch.gameObject) };
 		sm.cInputsCtrl = Make<cGUIResetInputs>("InputsCtrl", sm.InputSettingsPanel);
 		sm.gazeButton = Make<GazeButton>("RewardGazeButton", sm.RewardVideoPanel);
+		// The viewer stays across loads, like the SettingsManager that pushes the saved modes to it.
+		Object.DontDestroyOnLoad(Make<GvrViewer>("GvrViewerMain", null));
 	}
 
 	static void Stage1 () {
@@ -99,7 +101,6 @@ public static class Scenes {
 		gm.AugmentedRealityObjects = new GameObject[] { Make("ARBackground", null) };
 		gm.AugmentedRealityObjects[0].SetActive(false);
 		gm.NonAugmentedRealityObjects = new GameObject[] { Make("Terrain", null) };
-		Make<GvrViewer>("GvrViewerMain", null);
 
 		Camera cam = Make<Camera>("Camera", null);
 		cam.tag = "CardboardMain";
