@@ -257,6 +257,7 @@ public class AdCubeTests {
 			Assert.True(rewarded && cube != null);
 			host.Run("wait 0.02");
 			Assert.True(cube == null);
+			Assert.Equal(0, GameObject.Find("RewardedCube").transform.childCount);
 		}
 	}
 

@@ -75,7 +75,12 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		public static int StringToHash(string name) { return name.GetHashCode(); }
+		public static int StringToHash(string name)
+		{
+			int hash = 0;
+			foreach (char c in name) hash = hash * 31 + c;
+			return hash;
+		}
 		public void SetTrigger(int id) { Debug.Log("Animator " + name + ": trigger " + id); }
 	}
 
