@@ -200,7 +200,7 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
 			foreach (Component c in go.components) c.destroyed = true;
 			objects.Remove(go);
-			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+			go.transform.parent = null;
 		}
 
 		static void DestroyNow(Component c)
