@@ -153,8 +153,9 @@ public class AdViewDetection : MonoBehaviour, IGvrGazeResponder {
 	{
 		isGazingAt = false;
 
-		// While the cube mode is active the cube's own gaze state and rotation are left alone.
-		if(!cubeManager.cubeMode.IsActive())
+		// Before a mode is set, or while it is active, the cube's own gaze state and rotation are
+		// left alone.
+		if(cubeManager.cubeMode != null && !cubeManager.cubeMode.IsActive())
 		{
 			//banner ad mode
 			GetComponent<GazeButton>().ResetLoadingBar();
@@ -171,7 +172,7 @@ public class AdViewDetection : MonoBehaviour, IGvrGazeResponder {
 
 	public void OnGazeTrigger()
 	{
-		if(!cubeManager.cubeMode.IsActive())
+		if(cubeManager.cubeMode != null && !cubeManager.cubeMode.IsActive())
 		{
 			//check if reward based video is on
 			bool isRewardBased = cubeSettings.isReward;

@@ -55,7 +55,11 @@ public class CubeSettings : MonoBehaviour
 
 	void Awake()
 	{
-		// googleAnalytics must be assigned before Awake runs.
+		// Without googleAnalytics, AdViewDetection.Start logs the configuration warning.
+		if(googleAnalytics == null)
+		{
+			return;
+		}
 		googleAnalytics.productName = Application.bundleIdentifier;
 		googleAnalytics.bundleIdentifier = Application.bundleIdentifier;
 
@@ -81,10 +85,10 @@ public class CubeSettings : MonoBehaviour
 
 		System.Text.StringBuilder aarString = new System.Text.StringBuilder();
 
-		// Reads the ID from the object named BellemexCube, not from this instance.
+		// Reads the ID from the object named BellemexCube, or from this instance when there is none.
 		GameObject skyPanel = GameObject.Find("BellemexCube");
 
-		string adUnitString = skyPanel.GetComponent<CubeSettings>().NativeAdUnitId;
+		string adUnitString = (skyPanel ? skyPanel.GetComponent<CubeSettings>() : this).NativeAdUnitId;
 
 		if(!rx.IsMatch(adUnitString))
 		{

@@ -18,9 +18,9 @@ public class FlashLight : MonoBehaviour
         if (!light)
         {
             light = this.GetComponent<Light>();
-            // Read once, before any fading, so OnDisable can restore the starting brightness.
-            initIntensity = light.intensity;
         }
+        // Read on each enable, before any fading, so OnDisable can restore the starting brightness.
+        initIntensity = light.intensity;
     }
     
     void OnDisable()

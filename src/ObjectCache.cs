@@ -40,10 +40,10 @@ public class ObjectCache {
             else
                 cacheIndex = (cacheIndex + 1) % cacheSize;
         }
-        // Every copy is busy here; without limit a new copy is added, with limit the current busy
-        // copy is deactivated and reused.
+        // Every copy is busy here; without limit, or when the last copy looked at was destroyed, a
+        // new copy is added, else the current busy copy is deactivated and reused.
         if (cachedObject == null || cachedObject.activeSelf) {
-            if (!limit) {
+            if (!limit || cachedObject == null) {
                 cachedObject = (GameObject)Object.Instantiate(prefab);
                 cachedObject.SetActive(false);
                 cachedObject.name = cachedObject.name + cacheSize;

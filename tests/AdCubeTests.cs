@@ -226,8 +226,9 @@ public class AdCubeTests {
 			host.Run("wait 0.1");
 			Assert.Equal(1, failed);
 			Assert.Null(TestHost.Find<CubeManager>("Cube").cubeMode);
-			host.Run("gaze Cube enter");
+			host.Run("gaze Cube enter", "gaze Cube exit", "gaze Cube trigger");
 			Assert.Contains("VR Ads: Configuration error. Please check your Native Ad Unit ID.", host.Log);
+			Assert.DoesNotContain("Error:", host.Log);
 		}
 	}
 

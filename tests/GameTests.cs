@@ -540,8 +540,13 @@ public class GameTests {
 			a.SetActive(true);
 			(b = cache.GetNextObjectInCache()).SetActive(true);
 			GameObject reused = cache.GetNextObjectInCache();
-			Assert.Contains(reused, new[] { a, b });
+			Assert.Same(b, reused);
 			Assert.False(reused.activeSelf);
+			b.SetActive(true);
+			Object.Destroy(a);
+			EngineHost.Frame();
+			GameObject fresh = cache.GetNextObjectInCache();
+			Assert.True(fresh != null && !fresh.activeSelf);
 		}
 	}
 
