@@ -201,11 +201,9 @@ public class GameManager : MonoBehaviour {
     private int[] GetScores()
 	{
 	    int[] scores = new int[SCORE_COUNT];
-	    int scoreAtPos = 0;
 	    for (int i = 0; i < SCORE_COUNT; i++)
 	    {
-	        scoreAtPos = GetScoreAtPos(i);
-	        scores[i] = scoreAtPos;
+	        scores[i] = GetScoreAtPos(i);
 	    }
 	    return scores;
 	}

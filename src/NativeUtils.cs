@@ -15,8 +15,7 @@ public class NativeUtils   {
             using (AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity"))
             using (AndroidJavaObject myObject = new AndroidJavaObject("com.zallanor.utils.NativeUtils", currentActivity))
             {
-                bool installed = myObject.Call<bool>("isPackageInstalled", packageName);
-                return installed;
+                return myObject.Call<bool>("isPackageInstalled", packageName);
             }
         }
         return false;
