@@ -31,7 +31,7 @@ public class CallbackTest : MonoBehaviour {
 
 	}
 
-	void SkipCallback(long firstInstallTime)
+	void SkipCallback(long firstSkipTime)
 	{
 		Debug.Log("Callback: Skip clicked");
 	}

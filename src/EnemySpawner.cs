@@ -4,7 +4,7 @@ public class EnemySpawner : MonoBehaviour
 {
     public GameObject[] Objectman;                                                  //Массив объектов для спавна
 
-    private float timetemp;
+    private float lastSpawnTime;
     private int indexSpawn;
     public bool Enabled = true;
     
@@ -21,7 +21,7 @@ private void OnEnable()
 {
     // Range's int upper bound is exclusive. Objectman needs at least one prefab.
     indexSpawn = Random.Range(0, Objectman.Length);
-    timetemp = Time.time;
+    lastSpawnTime = Time.time;
     Spawn();
 }
 
@@ -30,7 +30,7 @@ void Update()
     if (!Enabled)
         return;
 
-    if (Time.time > timetemp + timeSpawn)
+    if (Time.time > lastSpawnTime + timeSpawn)
     {
         Spawn();
     }
@@ -46,7 +46,7 @@ private void Spawn()
     {
         // The timer restarts only after a spawn. With a full scene, Spawn runs every frame and
         // refills as soon as an enemy is gone.
-        timetemp = Time.time;
+        lastSpawnTime = Time.time;
         // One enemy per call, so refilling from zero to five takes four more 2-second waits.
         var go = ObjectsPool.Spawn(Objectman[indexSpawn], RandomCircle(_center, _radius, _height), Quaternion.identity);
         go.tag = Tag;

@@ -1014,9 +1014,9 @@ public class SettingsManager : MonoBehaviour
         Application.LoadLevel(levelNr);
     }
 
-    void LoadLevel(String levelNr)
+    void LoadLevel(String levelName)
     {
-        Debug.Log("Game settings LoadLevel " + levelNr);
+        Debug.Log("Game settings LoadLevel " + levelName);
         if (Instance == null)
         {
             Debug.Log("Game settings not loaded");
@@ -1026,7 +1026,7 @@ public class SettingsManager : MonoBehaviour
         loading = true;
 
 
-        Application.LoadLevel(levelNr);
+        Application.LoadLevel(levelName);
     }
 
 	/// <summary>
